@@ -39,7 +39,7 @@ public static class Scenes
         Text("Pausetext", 0f, 1f);
         Text("Itemtext", 0f, -4.6f).gameObject.AddComponent<ItemIndicate>();
 
-        GameObject ship = Ship(Make("sentouki2", 0f, -1.2f), "sentouki", 0.5f, 0.5f);
+        GameObject ship = Body(Make("sentouki2", 0f, -1.2f), "sentouki", 0.5f, 0.5f);
         ship.AddComponent<Sentouki>();
         Sprite(Make("piston1", 0f, -1.925f));
         Sprite(Make("souju", 0f, -3.85f));
@@ -141,7 +141,7 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Ship(GameObject go, string tag, float w, float h)
+    static GameObject Body(GameObject go, string tag, float w, float h)
     {
         go.tag = tag;
         Box(Sprite(go), w, h).AddComponent<AudioSource>();
@@ -158,7 +158,7 @@ public static class Scenes
         GameObject go = Engine.Prefab(name);
         named[name] = go;
         prefabs.Add(go);
-        if (tag != null) Ship(go, tag, w, h);
+        if (tag != null) Body(go, tag, w, h);
         else Sprite(go);
         return go.AddComponent<T>();
     }
