@@ -39,6 +39,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            if (destroyed) throw new MissingReferenceException(name);
             foreach (Component c in components) if (c is T t) return t;
             return default;
         }
@@ -52,6 +53,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type)
         {
+            if (destroyed) throw new MissingReferenceException(name);
             foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
             return null;
         }
@@ -88,6 +90,12 @@ namespace UnityEngine
         internal System.Collections.IEnumerator routine;
         internal int yieldFrame;
         internal double resumeTime;
+    }
+
+    /// <summary>Thrown when a script uses an object that has been destroyed.</summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string name) : base("The object " + name + " has been destroyed but is still used.") { }
     }
 
     public sealed class WaitForSeconds
