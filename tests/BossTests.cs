@@ -17,9 +17,16 @@ public class BossTests : Play
         return boss;
     }
 
-    static int Mode(GameObject boss) => (int)boss.GetComponents<MonoBehaviour>()[0].GetType().GetField("mode").GetValue(boss.GetComponents<MonoBehaviour>()[0]);
+    /// <summary>A public field of the boss's script (Boss0/1/2Control share no type).</summary>
+    static T Field<T>(GameObject boss, string name)
+    {
+        MonoBehaviour script = boss.GetComponents<MonoBehaviour>()[0];
+        return (T)script.GetType().GetField(name).GetValue(script);
+    }
 
-    static bool Bom(GameObject boss) => (bool)boss.GetComponents<MonoBehaviour>()[0].GetType().GetField("bom").GetValue(boss.GetComponents<MonoBehaviour>()[0]);
+    static int Mode(GameObject boss) => Field<int>(boss, "mode");
+
+    static bool Bom(GameObject boss) => Field<bool>(boss, "bom");
 
     /// <summary>Shoots until the boss explodes in four bursts and the stage clears; says how many hits it took.</summary>
     static int ShootDown(GameObject boss)
