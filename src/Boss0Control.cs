@@ -91,12 +91,14 @@ public class Boss0Control : MonoBehaviour {
 				// main camera at depth 100 and back.
 				if(viewPos.y>Screen.height/2+GameManager.block*3){
 					sentouki = GameObject.Find("sentouki2");
+					if(sentouki!=null){
 					TempPos = sentouki.GetComponent<Transform>().position;
 					TempPos = Camera.main.WorldToScreenPoint(TempPos);
 					if(Xpos1 > TempPos.x){
 						Xpos1 -= 120.0f * Time.deltaTime*GameManager.block/48;
 					}else if(Xpos1 < TempPos.x){
 						Xpos1 += 120.0f * Time.deltaTime*GameManager.block/48;
+					}
 					}
 					Ypos1 -= (float)j*120 * Time.deltaTime*GameManager.block/48;
 
@@ -105,6 +107,8 @@ public class Boss0Control : MonoBehaviour {
 					transform.position = viewPos;
 				}else{
 					mode=1;
+					// Strafing starts on the line even if the last step passed it; mode 2 returns there.
+					Ypos1 = Screen.height/2+GameManager.block*3;
 				}
 			}
 			// Strafe between 2 blocks from each screen edge, reversing direction with posi.
@@ -330,9 +334,8 @@ public class Boss0Control : MonoBehaviour {
 		Ypos1 += 64;
 		viewPos  = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
 		bomb4.transform.position = viewPos;
-		// Polls every second frame for 200 rounds, about 400 frames; if bomb4 still exists after
-		// that, no score or stage clear happens.
-		for(int i = 0; i < 200; i ++){
+		// Polls every second frame until bomb4 is gone, however long a pause holds it.
+		while(bomb4 != null){
 		yield return null;
 		yield return null;
 
@@ -350,10 +353,10 @@ public class Boss0Control : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Static, so dive and climb state carries over between instances and stages.
+	/// Dive and climb state of this boss.
 	/// </summary>
-	private static bool kakouchu;
-	private static bool taiatari;
+	private bool kakouchu;
+	private bool taiatari;
     public Sprite[] bomb;
     private int i;
     private bool isCalledOnce = false;

@@ -118,12 +118,14 @@ public class Boss1Control : MonoBehaviour {
 				// GameManager.dt rather than deltaTime.
 				if(viewPos.y>Screen.height-GameManager.block*11){
 					sentouki = GameObject.Find("sentouki2");
+					if(sentouki!=null){
 					TempPos = sentouki.GetComponent<Transform>().position;
 					TempPos = Camera.main.WorldToScreenPoint(TempPos);
 					if(Xpos1 > TempPos.x){
 						Xpos1 -= 60.0f * GameManager.dt*GameManager.block/48;
 					}else if(Xpos1 < TempPos.x){
 						Xpos1 += 60.0f * GameManager.dt*GameManager.block/48;
+					}
 					}
 					Ypos1 -= (float)j*60 * GameManager.dt*GameManager.block/48;
 					viewPos = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
@@ -179,6 +181,7 @@ public class Boss1Control : MonoBehaviour {
 			//砲弾
 			if(level>3){
 				sentouki= GameObject.Find("sentouki2");
+				if(sentouki!=null){
 				TempPos = sentouki.GetComponent<Transform>().position;
 				TempPos = Camera.main.WorldToScreenPoint(TempPos);
 				l++;
@@ -194,6 +197,7 @@ public class Boss1Control : MonoBehaviour {
 					// Reset even when the edge check blocks the shot, so the next attempt waits
 					// the full interval.
 					l=0;
+				}
 				}
 			}
 		}
@@ -216,8 +220,7 @@ public class Boss1Control : MonoBehaviour {
 			Destroy (other.gameObject);
 			StartCoroutine(OnDamage());
 		}
-		// Unlike a shot, contact with the player still damages the boss during its explosion.
-		if(other.gameObject.tag == "sentouki"){
+		if(other.gameObject.tag == "sentouki"&&bom==false){
 			if(life==0){
 				bom = true;
 				audioSource.PlayOneShot(gekihaSE);
@@ -309,9 +312,8 @@ public class Boss1Control : MonoBehaviour {
 		Ypos1 -= 48;
 		viewPos  = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
 		bomb4.transform.position = viewPos;
-		// If bomb4 outlives about 400 frames of polling, the boss stays and the stage never
-		// clears.
-		for(int i = 0; i < 200; i ++){
+		// Polls every second frame until bomb4 is gone, however long a pause holds it.
+		while(bomb4 != null){
 		yield return null;
 		yield return null;
 

@@ -35,8 +35,8 @@ public class Boss2Control : MonoBehaviour
     /// the color reset in Update on all of them.
     /// </summary>
     private static bool damage = false;
-    private static bool kakouchu = false;
-    private static bool taiatari = false;
+    private bool kakouchu = false;
+    private bool taiatari = false;
     public Sprite[] bomb;
     public GameObject bomb1;
     public GameObject bomb2;
@@ -147,6 +147,8 @@ public class Boss2Control : MonoBehaviour
                 else
                 {
                     mode = 1;
+                    // 最後の一歩で線を越えても、モード2から戻る高さでスイープを始める
+                    y = (Screen.height / 2) + GameManager.block * 2f;
                 }
             }
 
@@ -258,9 +260,8 @@ public class Boss2Control : MonoBehaviour
                 //ボスが下へいく
                 if (kakouchu && !taiatari)
                 {
-                    // The drop runs only while kakouchu is true and taiatari is false. Both are
-                    // static and never set in this class, so they start out false and this drop
-                    // stays idle unless other code sets them.
+                    // Drops once lined up with the player (kakouchu) until it reaches the player's
+                    // height (taiatari).
                     y -= 1200.0f * Time.deltaTime * GameManager.block / 48;
                     TempPos
                         = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
@@ -287,6 +288,38 @@ public class Boss2Control : MonoBehaviour
                     TempPos
                         = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
                     transform.position = TempPos;
+
+                    //プレイヤーの左右半ブロック以内に来たら下降する
+                    if (x - GameManager.block / 2 < TempPos2.x && x + GameManager.block / 2 > TempPos2.x)
+                    {
+                        kakouchu = true;
+                    }
+                    //プレイヤーの高さまで来たら上昇に移る
+                    if (y < TempPos2.y)
+                    {
+                        taiatari = true;
+                        kakouchu = false;
+                    }
+                }
+                else
+                {
+                    taiatari = true;
+                }
+
+                //モード0で止まった高さまで上昇する
+                if (taiatari)
+                {
+                    if (y < (Screen.height / 2) + GameManager.block * 2f)
+                    {
+                        y += 360.0f * Time.deltaTime * GameManager.block / 48;
+                        TempPos
+                            = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
+                        transform.position = TempPos;
+                    }
+                    else
+                    {
+                        taiatari = false;
+                    }
                 }
 
                 //ここまでがプレイヤーの追跡処理
@@ -430,9 +463,8 @@ public class Boss2Control : MonoBehaviour
             StartCoroutine(OnDamage());
         }
 
-        // Contact with the player costs life the same way as a bullet, but nothing checks bom
-        // here, so hits still count during the explosion.
-        if (other.gameObject.tag == "sentouki")
+        // Contact with the player costs life the same way as a bullet.
+        if (other.gameObject.tag == "sentouki" && !bom)
         {
             if (life == 0)
             {
@@ -539,10 +571,9 @@ public class Boss2Control : MonoBehaviour
         Pos3 = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
         bomb4.transform.position = Pos3;
 
-        // Waits until the last burst object destroys itself, checking every two frames, for at
-        // most 400 frames. If bomb4 is still present after that, the boss is never removed and the
-        // stage is never cleared.
-        for (int i = 0; i < 200; i++)
+        // Waits until the last burst object destroys itself, checking every two frames, however
+        // long a pause holds it.
+        while (bomb4 != null)
         {
             yield return null;
             yield return null;

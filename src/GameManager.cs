@@ -122,15 +122,17 @@ public class GameManager : MonoBehaviour
     private int h;
     private int j;
     private float k;
+    private float k8;
+    private bool isGameoverOnce;
 
     // Update is called once per frame
     void Update()
     {
 
-        // Gameover is started again on every frame while the flag stays set, until the coroutine
-        // clears it after its waits.
-        if (gameover)
+        // Gameover starts once for this scene; the coroutine clears the flag after its waits.
+        if (gameover && !isGameoverOnce)
         {
+            isGameoverOnce = true;
             stageclear = false;
             StartCoroutine(Gameover());
         }
@@ -156,14 +158,14 @@ public class GameManager : MonoBehaviour
 
             // The first 59 frames only gather delta time. Frame 60 turns the sum into an average
             // frame length in dt, which later converts seconds to frame counts. Example: 59 frames
-            // at 1/60 s sum to about 0.983, and dividing by 60 gives about 0.0164. No stage logic
+            // at 1/60 s sum to about 0.983, and dividing by 59 gives 1/60. No stage logic
             // runs until this warm-up ends.
             if (i < 60)
             {
                 dt += Time.deltaTime;
                 return;
             }
-            if (i == 60) dt /= 60;
+            if (i == 60) dt /= 59;
 
             // Frames per 7 × jt seconds at the measured rate. With jt = 1 and dt = 1/60, this is
             // 420.
@@ -181,8 +183,8 @@ public class GameManager : MonoBehaviour
                     }
 
             // Each wave window is open at both ends, and the gaps between windows are when nothing
-            // new spawns. k is shared by every wave, so leftover time from one wave carries into
-            // the first spawn of the next.
+            // new spawns. k is shared by every wave but Teki8's (k8), so leftover time from one
+            // wave carries into the first spawn of the next.
             if ((dt2 > 2f) && (dt2 < 18f))
                 {
                     k += Time.deltaTime;
@@ -302,20 +304,20 @@ public class GameManager : MonoBehaviour
                     }
                 }
 
-                // This window begins at 144 s, while the previous one lasts until 148 s. During
-                // that overlap both waves add to the shared k and both reset it.
+                // This window begins at 144 s, while the previous one lasts until 148 s, so this
+                // wave keeps its own time in k8.
                 if ((dt2 > 144f) && (dt2 < 192f))
                 {
-                    k += Time.deltaTime;
+                    k8 += Time.deltaTime;
 
                     teki8life = 0;
 
-                    if (8f < k)
+                    if (8f < k8)
                     {
                         danma = 720;
 
                         Maketeki8();
-                        k = 0;
+                        k8 = 0;
                     }
                 }
 

@@ -41,17 +41,20 @@ public class Houdan2Control : MonoBehaviour
         // Only the homing modes need the aim data; vx and tj stay zero for homing 0.
         if (homing == 2 || homing == 1)
         {
-            // Start throws if no object named "sentouki2" exists, while Update checks for null.
+            // With no "sentouki2" there is nothing to aim at, and vx stays zero: straight down.
             sentouki = GameObject.Find("sentouki2");
-            Vector3 temp = sentouki.GetComponent<Transform>().position;
-            temp = Camera.main.WorldToScreenPoint(temp);
+            if (sentouki != null)
+            {
+                Vector3 temp = sentouki.GetComponent<Transform>().position;
+                temp = Camera.main.WorldToScreenPoint(temp);
 
-            // vx is the horizontal screen distance per unit of vertical distance to the ship; it
-            // divides by zero when the shot and ship share the same screen height.
-            vx = (xx - temp.x) / (yy - temp.y);//アンチノミーvx/vyが目標方向ベクトル
+                // vx is the horizontal screen distance per unit of vertical distance to the ship; it
+                // divides by zero when the shot and ship share the same screen height.
+                vx = (xx - temp.x) / (yy - temp.y);//アンチノミーvx/vyが目標方向ベクトル
+            }
             // Dividing by sqrt(vx*vx+1) keeps the speed along the aim line equal to the base
-            // speed; for example vx = 1 divides it by about 1.41.
-            tj = j * 60 * GameManager.dt * GameManager.block / 48 / Mathf.Sqrt(vx * vx + 1);
+            // speed; for example vx = 1 divides it by about 1.41. Update scales it by dt and block.
+            tj = j / Mathf.Sqrt(vx * vx + 1);
 
             Vector3 worldPos = Camera.main.ScreenToWorldPoint(new Vector3(xx, yy, zz));
             this.transform.position = worldPos;

@@ -33,16 +33,19 @@ public class Houdan3Control : MonoBehaviour
 
         screenPos = Camera.main.WorldToScreenPoint(new Vector3(xx, yy, zz));
 
-        // The aim is always computed here, even for homing 0, so this throws when "sentouki2" is
-        // missing.
+        // The aim is computed here for every shot; with no "sentouki2" vx stays zero: straight
+        // down.
         sentouki = GameObject.Find("sentouki2");
-        temp = sentouki.GetComponent<Transform>().position;
-        temp = Camera.main.WorldToScreenPoint(temp);
-
         xx = screenPos.x;
         yy = screenPos.y;
-        vx = (xx - temp.x) / (yy - temp.y);//アンチノミーvx/vyが目標方向ベクトル
-        tj = j * 60 * GameManager.dt * GameManager.block / 48 / Mathf.Sqrt(vx * vx + 1);
+        if (sentouki != null)
+        {
+            temp = sentouki.GetComponent<Transform>().position;
+            temp = Camera.main.WorldToScreenPoint(temp);
+            vx = (xx - temp.x) / (yy - temp.y);//アンチノミーvx/vyが目標方向ベクトル
+        }
+        // Update scales tj by dt and block.
+        tj = j / Mathf.Sqrt(vx * vx + 1);
 
         // Starts i at -3 (scaled by block/48); the shot climbs until i passes zero.
         if (uemuki) i = -3f * GameManager.block / 48f;

@@ -37,10 +37,9 @@ public class Teki0Control : MonoBehaviour
     GameObject gameManager;
     public bool bom = false;
     /// <summary>
-    /// Static, so it is shared by every Teki0: one enemy's flash keeps the others from being reset
-    /// to white, and the first flash to finish clears it for all of them.
+    /// This enemy's own hit flash: while it runs, Update does not reset the colour to white.
     /// </summary>
-    private static bool damage = false;
+    private bool damage = false;
 
     public bool hidarimuki;
 
@@ -157,11 +156,11 @@ public class Teki0Control : MonoBehaviour
                 pos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));//ワールド座標に戻す
                 transform.position = pos;//敵を渡された値に移動
 
-                // Fires only from level 1 up. GameObject.Find("sentouki2") is not null-checked, so
-                // the call throws once that object is gone.
-                if (level > 0)
+                // Fires only from level 1 up, while not exploding and while sentouki2 exists.
+                if (level > 0 && bom == false)
                 {
                     sentouki = GameObject.Find("sentouki2");
+                    if (sentouki == null) return;
                     Vector3 Pos = sentouki.GetComponent<Transform>().position;
                     Pos = Camera.main.WorldToScreenPoint(Pos);
 

@@ -34,10 +34,10 @@ public class Teki1Control : MonoBehaviour
     GameObject gameManager;
     public bool bom = false;
     /// <summary>
-    /// Static and shared by all Teki1, as with the other enemy types: any one enemy's flash holds
-    /// off the white reset for all of them.
+    /// This enemy's own hit flash, as with the other enemy types: while it runs, Update does not
+    /// reset the colour to white.
     /// </summary>
-    private static bool damage = false;
+    private bool damage = false;
 
     public Sprite[] bomb;
     int animIndex = 0;
@@ -136,11 +136,11 @@ public class Teki1Control : MonoBehaviour
                 pos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));//ワールド座標に戻す
                 transform.position = pos;//敵を渡された値に移動
 
-                // sentouki2 is not null-checked here, so this throws once the player object is
-                // gone.
-                if (level > 0)
+                // Fires while not exploding and while the player object exists.
+                if (level > 0 && bom == false)
                 {
                     sentouki = GameObject.Find("sentouki2");
+                    if (sentouki == null) return;
                     Vector3 Pos = sentouki.GetComponent<Transform>().position;
                     Pos = Camera.main.WorldToScreenPoint(Pos);
 

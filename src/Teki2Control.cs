@@ -35,9 +35,9 @@ public class Teki2Control : MonoBehaviour
     GameObject gameManager;
     public bool bom = false;
     /// <summary>
-    /// Static across all Teki2, so one enemy's flash state affects the colour reset of the others.
+    /// This enemy's own flash state, which holds off the colour reset in Update.
     /// </summary>
-    private static bool damage = false;
+    private bool damage = false;
 
     /// <summary>
     /// Phase start for the wave. It is set from outside, so enemies spawned together can move in
@@ -153,10 +153,11 @@ public class Teki2Control : MonoBehaviour
                 pos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));//ワールド座標に戻す
                 transform.position = pos;//敵を渡された値に移動
 
-                // Fires only above level 7. sentouki2 is not null-checked.
-                if (level > 7)
+                // Fires only above level 7, while not exploding and while sentouki2 exists.
+                if (level > 7 && bom == false)
                 {
                     sentouki = GameObject.Find("sentouki2");
+                    if (sentouki == null) return;
                     Vector3 Pos = sentouki.GetComponent<Transform>().position;
                     Pos = Camera.main.WorldToScreenPoint(Pos);
 

@@ -29,7 +29,7 @@ public class Teki3Control : MonoBehaviour
     public GameObject houdan2Prefab;
     GameObject gameManager;
     public bool bom = false;
-    private static bool damage = false;
+    private bool damage = false;
 
     public bool hidarimuki;
 
@@ -130,8 +130,8 @@ public class Teki3Control : MonoBehaviour
                     this.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
                 }
 
-                // Moving comes before the explosion here, so Pos below already holds this frame's
-                // position when the death shots spawn.
+                // Moving comes before the explosion here, so the death shots spawn at this frame's
+                // position.
                 if (bom)
                 {
                     // コマ送りのコマ数を加算
@@ -139,10 +139,11 @@ public class Teki3Control : MonoBehaviour
                     animIndex = (int)k;
 
                     // Three Houdan2 shots with houkou 1, 2 and 3 spawn once at the enemy's
-                    // position. When no player exists, Pos is in screen space.
+                    // position.
                     if (isCalledOnce == false)
                     {
                         isCalledOnce = true;
+                        Pos = myTransform.position;
 
                         GameObject houdan0 = Instantiate(houdan2Prefab);
                         Houdan2Control houdanControl0 = houdan0.GetComponent<Houdan2Control>();

@@ -22,7 +22,10 @@ public class Teki4Control : MonoBehaviour
     private int m = GameManager.danma;
     public int life = 3;
     float vx;
-    float vy;
+    /// <summary>
+    /// 1 until Start aims at the player, so with no player the enemy dives straight down.
+    /// </summary>
+    float vy = 1;
     GameObject teki4;
 
     //弾のプレハブ
@@ -32,10 +35,9 @@ public class Teki4Control : MonoBehaviour
     GameObject gameManager;
     public bool bom;
     /// <summary>
-    /// Static, so every Teki4 shares one flag: a hit on one keeps all of them from being reset to
-    /// white until that flash ends.
+    /// This enemy's own flag: a hit keeps it from being reset to white until that flash ends.
     /// </summary>
-    private static bool damage;
+    private bool damage;
     public bool hidarimuki;
 
     public Sprite[] bomb;
@@ -90,8 +92,7 @@ public class Teki4Control : MonoBehaviour
             if (bom == false)
             {
                 // Moves x by vx/vy per unit of downward movement so the path stays on the aimed
-                // line. Example: vx=100, vy=200 gives half a pixel sideways per pixel down. If vy
-                // is zero the division gives infinity or NaN.
+                // line. Example: vx=100, vy=200 gives half a pixel sideways per pixel down.
                 posX += j * 180 * Time.deltaTime * GameManager.block / 48 * vx / vy;
                 // Downward screen speed scales with block size; at block=48 and j=1 it is 180
                 // pixels per second.

@@ -30,9 +30,9 @@ public class Teki5Control : MonoBehaviour
     public bool bom;
     public int posi;
     /// <summary>
-    /// Static, so the hit flash state is shared by every Teki5.
+    /// This enemy's own hit flash state.
     /// </summary>
-    private static bool damage;
+    private bool damage;
     public bool hidarimuki;
 
     public Sprite[] bomb;
@@ -116,12 +116,12 @@ public class Teki5Control : MonoBehaviour
                 }
                 this.GetComponent<SpriteRenderer>().sprite = bomb[animIndex];
             }
-            // With level 0 this enemy never fires.
-            if (level > 0)
+            // With level 0 this enemy never fires, nor while exploding.
+            if (level > 0 && bom == false)
             {
                 sentouki = GameObject.Find("sentouki2");
-                // Unlike Teki7, there is no null check here, so this throws once sentouki2 is
-                // gone.
+                // As in Teki7, nothing is fired once sentouki2 is gone.
+                if (sentouki == null) return;
                 Vector3 Destination = sentouki.GetComponent<Transform>().position;
                 Destination = Camera.main.WorldToScreenPoint(Destination);
                 l = l + 1;

@@ -38,7 +38,7 @@ public class Teki6Control : MonoBehaviour
     public float chusiny;
     public float tmp;
     public int mode;
-    private static bool damage;
+    private bool damage;
     public bool hidarimuki;
 
     public Sprite[] bomb;
@@ -191,9 +191,10 @@ public class Teki6Control : MonoBehaviour
 
 
 
-            if (level > 0)
+            if (level > 0 && bom == false)
             {
                 sentouki = GameObject.Find("sentouki2");
+                if (sentouki == null) return;
                 Vector3 Destination = sentouki.GetComponent<Transform>().position;
                 Destination = Camera.main.WorldToScreenPoint(Destination);
                 l = l + 1;

@@ -27,7 +27,7 @@ public class Teki7Control : MonoBehaviour
     public bool bom;
     public int r;
     public float snsp = 3.5f;
-    private static bool damage;
+    private bool damage;
     /// <summary>
     /// ttime is the phase origin for the swing and is expected to be set by whatever spawns this
     /// enemy.
@@ -75,9 +75,8 @@ public class Teki7Control : MonoBehaviour
                 // of the screen whatever its spawn x.
                 posX = Screen.width / 2 - seibun * r;
                 // Fall speed is multiplied by 4/level. It is slower at higher levels, equal to
-                // 60*j pixels per second at level 4 with block=48, and level 0 gives a division by
-                // zero.
-                posY -= j * 60 * Time.deltaTime * GameManager.block / 48 * 4/ level;
+                // 60*j pixels per second at level 4 with block=48; level 0 falls as level 1.
+                posY -= j * 60 * Time.deltaTime * GameManager.block / 48 * 4/ Mathf.Max(level, 1);
             }
             pos = Camera.main.ScreenToWorldPoint(new Vector3(posX, posY, 100));
             transform.position = pos;
@@ -108,7 +107,7 @@ public class Teki7Control : MonoBehaviour
                 }
                 this.GetComponent<SpriteRenderer>().sprite = bomb[animIndex];
             }
-            if (level > 0)
+            if (level > 0 && bom == false)
             {
                 sentouki = GameObject.Find("sentouki2");
                 // Skips firing once the player object is gone.

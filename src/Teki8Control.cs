@@ -23,10 +23,10 @@ public class Teki8Control : MonoBehaviour
     public bool bom;
     public int mode;
     /// <summary>
-    /// Static, so one enemy's hit flash suppresses the per-frame white reset on every instance
-    /// until that coroutine ends.
+    /// This enemy's own hit flash: it suppresses the per-frame white reset until that coroutine
+    /// ends.
     /// </summary>
-    static bool damage;
+    bool damage;
     public bool hidarimuki;
     public Sprite[] bomb;
     int animIndex;
@@ -252,7 +252,7 @@ public class Teki8Control : MonoBehaviour
                 // Adds 2 to 5 per frame. Firing needs l to reach danma/(deltaTime*120); at 60 fps
                 // with danma 60 the threshold is 30, so roughly every 6 to 10 frames.
                 l += nasu;
-                if (l >= (m / (Time.deltaTime*120)) && mode == 1)
+                if (l >= (m / (Time.deltaTime*120)) && mode == 1 && bom == false)
                 {
                     GameObject teki82 = Instantiate(houdan2Prefab);
 
@@ -303,7 +303,7 @@ public class Teki8Control : MonoBehaviour
         }
         
         //自機に当たったら消える
-        if (other.gameObject.tag == "sentouki")
+        if (other.gameObject.tag == "sentouki" && bom == false)
         {
             if(life == 0)
             {
@@ -335,7 +335,7 @@ public class Teki8Control : MonoBehaviour
 
     /// <summary>
     /// Fades the red tint for 10 frames then restores it over 10, leaving full white and clearing
-    /// the shared flag.
+    /// the flag.
     /// </summary>
     public IEnumerator OnDamage()
     {

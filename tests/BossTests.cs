@@ -5,12 +5,13 @@ using Xunit;
 public class BossTests : Play
 {
     /// <summary>Makes the boss as GameManager's Makeboss does in the stage that has it, with a life to spare for the ship.</summary>
-    static GameObject Boss(System.Func<GameManager, GameObject> prefab, string name, int danma)
+    static GameObject Boss(System.Func<GameManager, GameObject> prefab, string name, int danma, int fallspeed = 1)
     {
         StartGame();
         Frames(70);
         GameManager.life = 99;
         GameManager.danma = danma;
+        GameManager.fallspeed = fallspeed;
         GameObject boss = Spawn(prefab(Manager), 360f, Screen.height - GameManager.block * 2f);
         boss.name = name;
         Frames(1);
@@ -38,7 +39,13 @@ public class BossTests : Play
             hits++;
         }
         var bursts = new System.Collections.Generic.HashSet<string>();
-        Assert.True(RunUntil(() => { bursts.UnionWith(Engine.Objects.Select(o => o.name).Where(n => n.StartsWith("bomb"))); return boss == null; }, 3f));
+        bool Burst() { bursts.UnionWith(Engine.Objects.Select(o => o.name).Where(n => n.StartsWith("bomb"))); return Find("bomb4") != null; }
+        Assert.True(RunUntil(Burst, 2f));
+        // 最後の爆発の途中で長くポーズしても、解除すればボスは消える
+        PressPause();
+        Frames(450);
+        PressPause();
+        Assert.True(RunUntil(() => { Burst(); return boss == null; }, 3f));
         Assert.Equal(new[] { "bomb1", "bomb2", "bomb3", "bomb4" }, bursts.OrderBy(n => n));
         int score = int.Parse(Text("score").Substring(6));
         Frames(1);
@@ -95,13 +102,30 @@ public class BossTests : Play
     [Fact]
     public void Boss2SweepsWithHomingShotsThenTracksFiringUpward()
     {
-        GameObject boss = Boss(gm => gm.boss2Prefab, "boss2", 120);
+        // 落下速度6では、モード0の最後の一歩が止まる線を8 px 越える
+        GameObject boss = Boss(gm => gm.boss2Prefab, "boss2", 120, 6);
         Assert.True(RunUntil(() => Mode(boss) == 1, 5f));
         Assert.True(RunUntil(() => Count("houdan2") >= 3, 9f));
         Assert.All(Engine.Objects.Select(o => o.GetComponent<Houdan2Control>()).Where(h => h != null), h => Assert.Equal(1, h.homing));
         Assert.True(RunUntil(() => Mode(boss) == 2, 10f));
-        Assert.True(RunUntil(() => Count("houdan3") > 0, 2f));
+
+        // 自機がスティックで逃げ続けると突進はせず、9秒でスイープに戻る
+        float top = Pos(boss).y;
+        void Dodge() { float x = Pos(boss).x; Engine.MouseMove(x > 360f ? x - 256f : x + 256f, 147f); }
+        Engine.MouseDown(360f, 147f);
+        Assert.True(RunUntil(() => { Dodge(); return Count("houdan3") > 0; }, 2f));
         Assert.True(Engine.Objects.Select(o => o.GetComponent<Houdan3Control>()).First(h => h != null).uemuki);
-        Assert.Equal(21, ShootDown(boss));
+        Assert.True(RunUntil(() => { Dodge(); return Mode(boss) == 1; }, 12f));
+        Engine.MouseUp();
+        Assert.Equal(top, Pos(boss).y, 1);
+
+        // 次のモード2では自機の真上に来て下へ突進し、元の高さへ戻る
+        Assert.True(RunUntil(() => Mode(boss) == 2, 10f));
+        int life = GameManager.life;
+        Assert.True(RunUntil(() => Pos(boss).y < top - 200f, 5f));
+        Assert.True(RunUntil(() => GameManager.life < life, 1f));
+        Assert.True(RunUntil(() => Mode(boss) == 1, 12f));
+        Assert.InRange(Pos(boss).y, top - 1f, top + 6f);
+        Assert.Equal(Field<int>(boss, "life") + 1, ShootDown(boss));
     }
 }

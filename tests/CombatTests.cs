@@ -20,6 +20,8 @@ public class CombatTests : Play
     {
         StartGame();
         Frames(70);
+        int level = GameManager.level;
+        GameManager.danma = 10;
         GameObject teki = Spawn(Manager.teki0Prefab, 200f, 1000f);
         Teki0Control control = teki.GetComponent<Teki0Control>();
         control.life = 1;
@@ -32,9 +34,33 @@ public class CombatTests : Play
         Shoot(teki);
         Assert.True(control.bom);
         Assert.NotNull(teki);
-        Frames(60);
+        // 爆発中は撃たない
+        int shells = Count("houdan(");
+        Frames(10);
+        Assert.Equal(shells, Count("houdan("));
+        Frames(50);
         Assert.True(teki == null);
-        Assert.Equal("SCORE:" + 50 * GameManager.level, Text("score"));
+        Assert.Equal("SCORE:" + 50 * level, Text("score"));
+
+        // 自機が無くても敵はそれぞれの型で動き、撃ち落とされて点になる
+        Object.Destroy(Ship);
+        Frames(1);
+        int errors = Engine.Errors;
+        GameObject teki4 = Spawn(Manager.teki4Prefab, 300f, 1100f), teki5 = Spawn(Manager.teki5Prefab, 500f, 1100f);
+        teki4.GetComponent<Teki4Control>().life = 0;
+        teki5.GetComponent<Teki5Control>().life = 0;
+        GameManager.level = 0;
+        GameObject teki7 = Spawn(Manager.teki7Prefab, 360f, 1100f);
+        Frames(10);
+        Assert.Equal(300f, Pos(teki4).x, 1);
+        Assert.True(Pos(teki4).y < 1100f);
+        Assert.InRange(Pos(teki7).y, 1000f, 1099f);
+        Shoot(teki4);
+        Shoot(teki5);
+        Assert.True(RunUntil(() => teki4 == null && teki5 == null, 1f));
+        Frames(1);
+        Assert.Equal("SCORE:" + 200 * level, Text("score"));
+        Assert.Equal(errors, Engine.Errors);
     }
 
     [Fact]
@@ -66,6 +92,30 @@ public class CombatTests : Play
 
         Seconds(10f);
         Assert.All(new[] { plain, left, right, homing, aimed, climbing }, shot => Assert.True(shot == null));
+
+        // 狙う弾の速さはブロックの大きさに比例する
+        float Fall(float block)
+        {
+            GameManager.block = block;
+            GameObject shot = Spawn(Houdan2, 600f, 1100f);
+            shot.GetComponent<Houdan2Control>().homing = 2;
+            Frames(1);
+            float y = Pos(shot).y;
+            Frames(10);
+            return y - Pos(shot).y;
+        }
+        Assert.InRange(Fall(96f) / Fall(48f), 1.99f, 2.01f);
+
+        // 自機が無くても狙う弾は生まれ、まっすぐ落ちる
+        Object.Destroy(Ship);
+        Frames(1);
+        int errors = Engine.Errors;
+        GameObject lost = Spawn(Houdan2, 300f, 1000f), lost3 = Spawn(Houdan3, 500f, 1000f);
+        lost.GetComponent<Houdan2Control>().homing = 2;
+        Frames(10);
+        Assert.Equal(300f, Pos(lost).x, 1);
+        Assert.True(Pos(lost).y < 1000f && Pos(lost3).y < 1000f);
+        Assert.Equal(errors, Engine.Errors);
     }
 
     [Fact]

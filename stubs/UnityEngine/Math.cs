@@ -35,6 +35,7 @@ namespace UnityEngine
         public static float Sin(float f) => (float)System.Math.Sin(f);
         public static float Cos(float f) => (float)System.Math.Cos(f);
         public static float Sqrt(float f) => (float)System.Math.Sqrt(f);
+        public static int Max(int a, int b) => System.Math.Max(a, b);
     }
 
     public static class Random
