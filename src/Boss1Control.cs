@@ -185,8 +185,8 @@ public class Boss1Control : MonoBehaviour {
 				TempPos = sentouki.GetComponent<Transform>().position;
 				TempPos = Camera.main.WorldToScreenPoint(TempPos);
 				l++;
-				int danma1 = UnityEngine.Random.Range(1, 5);
-				l = l + danma1;
+				int rand = UnityEngine.Random.Range(1, 5);
+				l = l + rand;
 				if(l>m&&Ypos1>TempPos.y){
 					if(Xpos1>GameManager.block&&Xpos1<Screen.width-GameManager.block){
 					GameObject houdanobj;

@@ -22,9 +22,9 @@ public class HasshaControl : MonoBehaviour
 
     void Start()
     {
-        Transform transform = GetComponent<Transform>();
+        Transform myTransform = GetComponent<Transform>();
 
-        StartPos = transform.position;
+        StartPos = myTransform.position;
     }
 
     void Update()
@@ -37,9 +37,9 @@ public class HasshaControl : MonoBehaviour
 
         Vector3 screenPos;
 
-        Transform transform = GetComponent<Transform>();
+        Transform myTransform = GetComponent<Transform>();
 
-        CurrentPos = transform.position;
+        CurrentPos = myTransform.position;
 
         float x = CurrentPos.x;
         float y = CurrentPos.y;

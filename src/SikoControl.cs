@@ -85,11 +85,11 @@ public class SikoControl : MonoBehaviour
             k += sorc;
             if (taiki) k = 0f;
             Transform myTransform2 = memori1.GetComponent<Transform>();
-            Vector3 screenPos;
-            screenPos = myTransform2.position;
+            Vector3 worldPos;
+            worldPos = myTransform2.position;
             // The gauge marker's x is set to the charge value k, so this is a world-space x
             // position.
-            screenPos.x = k;
+            worldPos.x = k;
             if (k > 2.5)
             {
                 if (!sikomax)
@@ -104,7 +104,7 @@ public class SikoControl : MonoBehaviour
                 }
             }
 
-            myTransform2.position = screenPos;
+            myTransform2.position = worldPos;
         }
     }
     private void Maketama()

@@ -129,8 +129,8 @@ public class Teki5Control : MonoBehaviour
                 // Each frame adds 2 to 5 to the counter. Dividing the threshold m by deltaTime*120
                 // keeps the fire interval close to constant across frame rates: at 60 fps with
                 // m=120, about 240, which is roughly 1.4 s.
-                int ll = Random.Range(1, 5);
-                l += ll;
+                int rand = Random.Range(1, 5);
+                l += rand;
                 // Fires only while more than one block above the player.
                 if (l >= m / (Time.deltaTime * 120) && posY > Destination.y + GameManager.block)
                 {

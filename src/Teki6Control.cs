@@ -199,8 +199,8 @@ public class Teki6Control : MonoBehaviour
                 Destination = Camera.main.WorldToScreenPoint(Destination);
                 l = l + 1;
 
-                int ll = Random.Range(1, 5);
-                l += ll;
+                int rand = Random.Range(1, 5);
+                l += rand;
                 // The fire timing works as in Teki5, and shots are only fired while above the
                 // player.
                 if (l >= m / (Time.deltaTime * 120) && posY > Destination.y + GameManager.block)

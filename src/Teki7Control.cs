@@ -117,8 +117,8 @@ public class Teki7Control : MonoBehaviour
                     Destination = Camera.main.WorldToScreenPoint(Destination);
                     l = l + 1;
 
-                    int ll = Random.Range(1, 5);
-                    l += ll;
+                    int rand = Random.Range(1, 5);
+                    l += rand;
                     if (l >= m / (Time.deltaTime * 120) && posY > Destination.y + GameManager.block)
                     {
                         // The shot is skipped within one block of either screen edge, but the

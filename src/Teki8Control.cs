@@ -248,19 +248,19 @@ public class Teki8Control : MonoBehaviour
             if (level > 0)
             {
                 l++;
-                int nasu = Random.Range(1, 5);
+                int rand = Random.Range(1, 5);
                 // Adds 2 to 5 per frame. Firing needs l to reach danma/(deltaTime*120); at 60 fps
                 // with danma 60 the threshold is 30, so roughly every 6 to 10 frames.
-                l += nasu;
+                l += rand;
                 if (l >= (m / (Time.deltaTime*120)) && mode == 1 && bom == false)
                 {
-                    GameObject teki82 = Instantiate(houdan2Prefab);
+                    GameObject houdan = Instantiate(houdan2Prefab);
 
-                    Houdan2Control divideComponentHomingControl = teki82.GetComponent<Houdan2Control>();
+                    Houdan2Control houdan2 = houdan.GetComponent<Houdan2Control>();
                     // このPrefabから出た弾丸の弾道をホーミングにする
-                    divideComponentHomingControl.homing = 1;
+                    houdan2.homing = 1;
                     // Shot spawns at the enemy's world position, only while sweeping.
-                    teki82.transform.position = screenPos;
+                    houdan.transform.position = screenPos;
                     audioSource.PlayOneShot(hougekiSE);
                     l = 0;
                 }
