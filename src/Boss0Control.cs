@@ -100,7 +100,7 @@ public class Boss0Control : MonoBehaviour {
 						Xpos1 += 120.0f * Time.deltaTime*GameManager.block/48;
 					}
 					}
-					Ypos1 -= (float)j*120 * Time.deltaTime*GameManager.block/48;
+					Ypos1 -= j*120 * Time.deltaTime*GameManager.block/48;
 
 
 					viewPos = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
@@ -133,16 +133,16 @@ public class Boss0Control : MonoBehaviour {
 				// danma 60 that is every 30 frames, about half a second.
 				if(l>=m/(Time.deltaTime*120)){
 					GameObject houdanobj1;
-					houdanobj1 = (GameObject)Instantiate(houdan2Prefab);
+					houdanobj1 = Instantiate(houdan2Prefab);
 					houdanobj1.GetComponent<Houdan2Control>().houkou=1;
 					houdanobj1.transform.position = viewPos;
 					GameObject houdanobj2;
-					houdanobj2 = (GameObject)Instantiate(houdan2Prefab);
+					houdanobj2 = Instantiate(houdan2Prefab);
 					houdanobj2.GetComponent<Houdan2Control>().houkou=2;
 					houdanobj2.transform.position = viewPos;
 
 					GameObject houdanobj3;
-					houdanobj3 = (GameObject)Instantiate(houdan2Prefab);
+					houdanobj3 = Instantiate(houdan2Prefab);
 					houdanobj3.GetComponent<Houdan2Control>().houkou=3;
 					houdanobj3.transform.position = viewPos;
 					audioSource.PlayOneShot(hougekiSE);
@@ -292,7 +292,7 @@ public class Boss0Control : MonoBehaviour {
 		Ypos1 = TempPos.y;
 		Zpos1 = 100.0f;
 
-		GameObject bomb1 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb1 = Instantiate(bombPrefab);
 		bomb1.name = "bomb1";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -302,7 +302,7 @@ public class Boss0Control : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.3f);
 
-		GameObject bomb2 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb2 = Instantiate(bombPrefab);
 		bomb2.name = "bomb2";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -314,7 +314,7 @@ public class Boss0Control : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 
 
-		GameObject bomb3 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb3 = Instantiate(bombPrefab);
 		bomb3.name = "bomb3";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -327,7 +327,7 @@ public class Boss0Control : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 
 
-		GameObject bomb4 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb4 = Instantiate(bombPrefab);
 		bomb4.name = "bomb4";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;

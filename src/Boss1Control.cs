@@ -55,7 +55,7 @@ public class Boss1Control : MonoBehaviour {
 		Vector3 viewPos = Camera.main.WorldToScreenPoint(StartPos);
 		// Funnels spawn 4 blocks to the left and right of the boss in screen space; they are later
 		// found by these names, so the names must stay unique.
-		GameObject funnel1 = (GameObject)Instantiate(funnelPrefab);
+		GameObject funnel1 = Instantiate(funnelPrefab);
 		funnel1.name = "funnel1";
 		funnel1.GetComponent<FunnelControl>().posi=1;
 		Vector3 TempPos = funnel1.transform.position;
@@ -64,7 +64,7 @@ public class Boss1Control : MonoBehaviour {
 		float Zpos1 = 100.0f;
 		TempPos = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
 		funnel1.transform.position = TempPos;
-		GameObject funnel2 = (GameObject)Instantiate(funnelPrefab);
+		GameObject funnel2 = Instantiate(funnelPrefab);
 		funnel2.name = "funnel2";
 		funnel2.GetComponent<FunnelControl>().posi=2;
 		Vector3 TempPos2 = funnel2.transform.position;
@@ -127,7 +127,7 @@ public class Boss1Control : MonoBehaviour {
 						Xpos1 += 60.0f * GameManager.dt*GameManager.block/48;
 					}
 					}
-					Ypos1 -= (float)j*60 * GameManager.dt*GameManager.block/48;
+					Ypos1 -= j*60 * GameManager.dt*GameManager.block/48;
 					viewPos = Camera.main.ScreenToWorldPoint(new Vector3(Xpos1, Ypos1, Zpos1));
 					transform.position = viewPos;
 				}else{
@@ -190,7 +190,7 @@ public class Boss1Control : MonoBehaviour {
 				if(l>m&&Ypos1>TempPos.y){
 					if(Xpos1>GameManager.block&&Xpos1<Screen.width-GameManager.block){
 					GameObject houdanobj;
-					houdanobj = (GameObject)Instantiate(houdanPrefab);
+					houdanobj = Instantiate(houdanPrefab);
 					houdanobj.transform.position = viewPos;
 						audioSource.PlayOneShot(hougekiSE);
 					}
@@ -267,7 +267,7 @@ public class Boss1Control : MonoBehaviour {
 		Ypos1 = TempPos.y;
 		Zpos1 = 100.0f;
 
-		GameObject bomb1 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb1 = Instantiate(bombPrefab);
 		bomb1.name = "bomb1";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -278,7 +278,7 @@ public class Boss1Control : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.3f);
 
-		GameObject bomb2 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb2 = Instantiate(bombPrefab);
 		bomb2.name = "bomb2";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -291,7 +291,7 @@ public class Boss1Control : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 
 
-		GameObject bomb3 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb3 = Instantiate(bombPrefab);
 		bomb3.name = "bomb3";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;
@@ -304,7 +304,7 @@ public class Boss1Control : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 
 
-		GameObject bomb4 = (GameObject)Instantiate(bombPrefab);
+		GameObject bomb4 = Instantiate(bombPrefab);
 		bomb4.name = "bomb4";
 		Xpos1 = TempPos.x;
 		Ypos1 = TempPos.y;

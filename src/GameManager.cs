@@ -845,7 +845,7 @@ public class GameManager : MonoBehaviour
         // 85.33 at column 5 gives 425, not 426.7.
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -871,7 +871,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -906,7 +906,7 @@ public class GameManager : MonoBehaviour
         // A negative x places the enemy off-screen to the left, 0.5 to 7 cells out.
         i = (int)(block / 2) * -i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -932,7 +932,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -957,7 +957,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1003,7 +1003,7 @@ public class GameManager : MonoBehaviour
                 break;
         }
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1113,7 +1113,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1142,7 +1142,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1170,7 +1170,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1198,7 +1198,7 @@ public class GameManager : MonoBehaviour
 
         i = (int)(block) * i;
 
-        x = (float)i;
+        x = i;
 
         worldPos = Camera.main.ScreenToWorldPoint(new Vector3(x, y, z));
 
@@ -1248,7 +1248,7 @@ public class GameManager : MonoBehaviour
                 break;
         }
 
-        x = (float)i;
+        x = i;
 
         Debug.Log("uは" + i.ToString());
 

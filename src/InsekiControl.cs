@@ -81,27 +81,27 @@ public class InsekiControl : MonoBehaviour
                     switch (randomValue)
                     {
                         case 1:
-                            GameObject dansuu0 = Instantiate(dansuu0Prefab) as GameObject;
+                            GameObject dansuu0 = Instantiate(dansuu0Prefab);
                             dansuu0.transform.position = worldPos;
                             break;
                         case 2:
-                            GameObject hassha0 = Instantiate(hassha0Prefab) as GameObject;
+                            GameObject hassha0 = Instantiate(hassha0Prefab);
                             hassha0.transform.position = worldPos;
                             break;
                         case 3:
-                            GameObject kando0 = Instantiate(kando0Prefab) as GameObject;
+                            GameObject kando0 = Instantiate(kando0Prefab);
                             kando0.transform.position = worldPos;
                             break;
                         case 4:
-                            GameObject life0 = Instantiate(life0Prefab) as GameObject;
+                            GameObject life0 = Instantiate(life0Prefab);
                             life0.transform.position = worldPos;
                             break;
                         case 5:
-                            GameObject seizai0 = Instantiate(seizai0Prefab) as GameObject;
+                            GameObject seizai0 = Instantiate(seizai0Prefab);
                             seizai0.transform.position = worldPos;
                             break;
                         default:
-                            GameObject coin1 = Instantiate(coin1Prefab) as GameObject;
+                            GameObject coin1 = Instantiate(coin1Prefab);
                             coin1.transform.position = worldPos;
                             break;
                     }

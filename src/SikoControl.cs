@@ -117,7 +117,7 @@ public class SikoControl : MonoBehaviour
         // With m = 3: offsets -0.1, 0, 0.1.
         for (int i = m, j = 0; j < i; j++)
         {
-            GameObject Tama = Instantiate(tamaPrefab) as GameObject;
+            GameObject Tama = Instantiate(tamaPrefab);
             Tama.name = "tama" + j.ToString();
             Tama.GetComponent<TamaControl>().posi = j;
             // i / 2 is integer division, so an even count sits slightly to the right of centre.

@@ -134,7 +134,7 @@ public class Teki5Control : MonoBehaviour
                 // Fires only while more than one block above the player.
                 if (l >= m / (Time.deltaTime * 120) && posY > Destination.y + GameManager.block)
                 {
-                    GameObject houdan2 = Instantiate(houdan2Prefab) as GameObject;
+                    GameObject houdan2 = Instantiate(houdan2Prefab);
                     Houdan2Control houdan2Class = houdan2.GetComponent<Houdan2Control>();
                     // homing 2 sets how the bullet behaves; the shot starts at this enemy's
                     // screen-mapped position.

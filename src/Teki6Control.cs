@@ -205,7 +205,7 @@ public class Teki6Control : MonoBehaviour
                 // player.
                 if (l >= m / (Time.deltaTime * 120) && posY > Destination.y + GameManager.block)
                 {
-                    GameObject houdan2 = Instantiate(houdan2Prefab) as GameObject;
+                    GameObject houdan2 = Instantiate(houdan2Prefab);
                     Houdan2Control houdan2Class = houdan2.GetComponent<Houdan2Control>();
                     houdan2Class.homing = 2;
                     houdan2.transform.position = pos;

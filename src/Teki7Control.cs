@@ -125,7 +125,7 @@ public class Teki7Control : MonoBehaviour
                         // counter still resets, so the next try waits a full interval.
                         if (posX > GameManager.block && posX < Screen.width - GameManager.block)
                         {
-                            GameObject houdan = Instantiate(houdanPrefab) as GameObject;
+                            GameObject houdan = Instantiate(houdanPrefab);
                             houdan.transform.position = pos;
                             audioSource.PlayOneShot(hougekiSE);
 
