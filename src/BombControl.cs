@@ -51,7 +51,7 @@ public class BombControl : MonoBehaviour
 
 
     /// <summary>
-    /// Removes the explosion 0.1 seconds after its last frame; Bakuhatsu in both bosses waits for
+    /// Removes the explosion 0.1 seconds after its last frame; Bakuhatsu in each boss waits for
     /// this to clear the stage.
     /// </summary>
     public IEnumerator Hakai(){

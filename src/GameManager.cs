@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour
                 StartCoroutine(StageClear());
             }
 
-            // Frame counter since scene load. Stages 3 and 4 time their waves by this count, so
+            // Frame counter; static, so a scene load does not reset it. Stages 3 and 4 time their waves by this count, so
             // their pacing follows frame rate rather than seconds.
             i++;
 
@@ -1349,7 +1349,7 @@ public class GameManager : MonoBehaviour
             bossOnce = false;
             isCLROnce = false;
             isCalledOnce = false;
-            // Set to true rather than false; Start does not reset it on the next load.
+            // Set to true rather than false; Start clears it on the next load.
             startOnce = true;
 
             pauseScript.Pausetext.text = "";

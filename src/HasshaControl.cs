@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a falling projectile down in screen space, scaled to the cell size, and removes it at the
-/// frame boundary.
+/// A volley pickup that falls like the coin, scaled to the cell size, and is removed when it touches
+/// a waku wall.
 /// </summary>
 public class HasshaControl : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class HasshaControl : MonoBehaviour
 
     /// <summary>
     /// Read once when the component is created, so later changes to fallspeed3 don't affect
-    /// projectiles already alive.
+    /// pickups already alive.
     /// </summary>
     float j = GameManager.fallspeed3;
 

@@ -60,8 +60,8 @@ public class SikoControl : MonoBehaviour
                 if (a > b)
                 {
                     sikomax = false;
-                    // taiki is never cleared here, so once it is set the gauge stays at zero from
-                    // then on.
+                    // taiki is cleared by HojuControl once memori2 is refilled; until then the
+                    // gauge stays at zero.
                     taiki = true;
                     k = 0f;
                 }

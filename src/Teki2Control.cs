@@ -96,8 +96,7 @@ public class Teki2Control : MonoBehaviour
                 // 今の座標を取得
                 Transform myTransform = this.GetComponent<Transform>();
 
-                // Explosion at 12 frames per second, then 50 × level points. Firing starts only
-                // above level 7, so in practice this gives at least 400.
+                // Explosion at 12 frames per second, then 50 × level points.
                 if (bom)
                 {
                     // コマ送りのコマ数を加算

@@ -128,7 +128,7 @@ public class Teki5Control : MonoBehaviour
 
                 // Each frame adds 2 to 5 to the counter. Dividing the threshold m by deltaTime*120
                 // keeps the fire interval close to constant across frame rates: at 60 fps with
-                // m=120, about 240, which is roughly 1.4 s.
+                // m=360 the threshold is 180, reached in about 0.9 s.
                 int rand = Random.Range(1, 5);
                 l += rand;
                 // Fires only while more than one block above the player.
