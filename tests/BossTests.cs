@@ -111,8 +111,8 @@ public class BossTests : Play
 
         // 自機がスティックで逃げ続けると突進はせず、9秒でスイープに戻る
         float top = Pos(boss).y;
-        void Dodge() { float x = Pos(boss).x; Engine.MouseMove(x > 360f ? x - 256f : x + 256f, 147f); }
-        Engine.MouseDown(360f, 147f);
+        void Dodge() { float x = Pos(boss).x; Engine.MouseMove(x > 360f ? x - 256f : x + 256f, StickY); }
+        Engine.MouseDown(StickX, StickY);
         Assert.True(RunUntil(() => { Dodge(); return Count("houdan3") > 0; }, 2f));
         Assert.True(Engine.Objects.Select(o => o.GetComponent<Houdan3Control>()).First(h => h != null).uemuki);
         Assert.True(RunUntil(() => { Dodge(); return Mode(boss) == 1; }, 12f));

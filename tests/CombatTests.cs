@@ -178,7 +178,7 @@ public class CombatTests : Play
         Assert.Equal("PAUSE", Text("Pausetext"));
         Vector3 at = Pos(teki);
         float clock = GameManager.dt2;
-        Engine.MouseDown(360f, 147f);
+        Engine.MouseDown(StickX, StickY);
         Frames(60);
         Engine.MouseUp();
         Assert.Equal(at.y, Pos(teki).y);

@@ -5,8 +5,8 @@ using Xunit;
 
 public class ControlTests : Play
 {
-    // スティックの中心と、箱の上端・下端のスクリーン座標
-    const float StickX = 360f, StickY = 147f, Top = 268f, Bottom = 26f;
+    // スティックの箱の上端・下端のスクリーン座標
+    const float Top = 268f, Bottom = 26f;
 
     static HashSet<GameObject> shots = new HashSet<GameObject>();
     static bool up;

@@ -9,6 +9,9 @@ using Xunit;
 
 public abstract class Play
 {
+    // スティックの中心のスクリーン座標
+    protected const float StickX = 360f, StickY = 147f;
+
     static readonly (FieldInfo, object)[] launch = typeof(GameManager).Assembly.GetTypes()
         .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
         .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
